@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using AltaTia.Settings.Model;
 using AltaTia.Settings.Service;
 using Xunit;
@@ -17,11 +16,6 @@ namespace AltaTia.Tests
             return model;
         }
 
-        static string[] Entries(SettingsModel model)
-        {
-            return model.LanguageList.Select(l => $"{l.OriginalLanguage}|{l.ButtonText}|{l.Position}").ToArray();
-        }
-
         [Fact]
         public void SavedLanguagesComeBackInOrderAndASecondSaveReplacesThem()
         {
@@ -34,12 +28,12 @@ namespace AltaTia.Tests
             SettingsService.SaveServiceModel(first);
 
             Assert.True(SettingsService.CheckSettingsFileExists());
-            Assert.Equal(Entries(first), Entries(SettingsService.GetServiceModel()));
+            Assert.Equal(first.LanguageList, SettingsService.GetServiceModel().LanguageList);
 
             var second = ModelOf("Croatian (Croatia)");
             SettingsService.SaveServiceModel(second);
 
-            Assert.Equal(Entries(second), Entries(SettingsService.GetServiceModel()));
+            Assert.Equal(second.LanguageList, SettingsService.GetServiceModel().LanguageList);
         }
     }
 }
