@@ -349,7 +349,7 @@ namespace AltaTia.Settings.ViewModel
             /// if we removed an item at one point (i < n) after that it all fell apart because we 
             /// began referencing a nonexisting item in the list so the best way to solve this issue
             /// that we could think of was to make a copy of the list (setting back to original 
-            /// was not a good solution) â€” thats what this method does.
+            /// was not a good solution) — thats what this method does.
 
             int removeIndex = IndexOfSelectedLanguage;
             
@@ -696,7 +696,7 @@ namespace AltaTia.Settings.ViewModel
         /// <summary>
         /// Gets a value indicating whether or not a user can add a language to the list of installed languages.
         /// By design, the method e.g. the action cannot execute when no more languages are available for
-        /// selection â€” it simply isn't possible to add available languages.
+        /// selection — it simply isn't possible to add available languages.
         /// </summary>
         private bool CannAddLanguageAction 
         {
