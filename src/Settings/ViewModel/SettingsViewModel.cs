@@ -133,7 +133,7 @@ namespace AltaTia.Settings.ViewModel
             // Subscribe to needed commands 
             AddLanguageCommand = new RelayCommand(
                 param => this.AddLanguageCommandAction(param),
-                param => this.CannAddLanguageAction
+                param => this.CanAddLanguageAction
             );
 
             InstalledLanguagesSelectionChangedCommand = new RelayCommand(
@@ -698,7 +698,7 @@ namespace AltaTia.Settings.ViewModel
         /// By design, the method e.g. the action cannot execute when no more languages are available for
         /// selection — it simply isn't possible to add available languages.
         /// </summary>
-        private bool CannAddLanguageAction 
+        private bool CanAddLanguageAction 
         {
             get
             {
